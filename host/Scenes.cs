@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -109,7 +110,7 @@ public static class Scenes
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		foreach ((string name, object value) in fields)
 			values[name] = value;
-		foreach (var field in behaviour.GetType().GetFields())
+		foreach (FieldInfo field in behaviour.GetType().GetFields())
 			if (values.TryGetValue(field.Name, out object value))
 				field.SetValue(behaviour, value);
 			else if (field.FieldType == typeof(AudioClip))

@@ -86,13 +86,10 @@ public class GameTests
 		Game game = Game.SignedIn();
 		game.Do("click Slice Mode");
 		game.Until("text 59 sec", 7);
-		List<string> shown = new List<string>();
-		for (int steps = 0; steps < 124 && game.Screen()[0] == "scene 6"; steps++)
-			shown.AddRange(game.Screen().Concat(new[] { game.Do("wait 0.5") }));
+		List<string> shown = game.Until("scene 3", 62);
 		Assert.Contains("text 1 sec", shown);
 		Assert.Contains(shown, l => l.StartsWith("object Apple") || l.StartsWith("object Lemon") || l.StartsWith("object Pineapple"));
 		Assert.DoesNotContain(shown, l => l.StartsWith("object Bomb"));
-		Assert.Equal("scene 3", game.Screen()[0]);
 	}
 
 	[Theory]

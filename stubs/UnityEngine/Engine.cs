@@ -90,8 +90,6 @@ namespace UnityEngine
 
 		public static void Load(int index)
 		{
-			foreach (Coroutine coroutine in coroutines)
-				coroutine.done = true;
 			coroutines.Clear();
 			objects.Clear();
 			touching.Clear();
