@@ -61,7 +61,7 @@ public class Host
 			if (text != null)
 				shown.Append("text ").Append(text.text).Append('\n');
 			Vector3 at = camera.WorldToScreenPoint(thing.transform.position);
-			if (thing.tag != "Untagged" && at.x >= 0 && at.x <= Screen.width && at.y >= 0 && at.y <= Screen.height)
+			if (thing.tag != "Untagged" && camera.Sees(thing.transform.position))
 				shown.AppendFormat(CultureInfo.InvariantCulture, "object {0} {1:0} {2:0}\n", thing.tag, at.x, at.y);
 		}
 		foreach (string sound in Engine.played)

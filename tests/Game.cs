@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MySql.Data.MySqlClient;
-using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -70,8 +69,9 @@ sealed class Game
 		List<string> shown = new List<string>();
 		for (float waited = 0; waited < seconds; waited += 0.1f)
 		{
-			shown.AddRange(Screen());
-			if (shown.Contains(line))
+			string[] screen = Screen();
+			shown.AddRange(screen);
+			if (screen.Contains(line))
 				return shown;
 			Do("wait 0.1");
 		}

@@ -75,7 +75,8 @@ namespace UnityEngine
 				((position.y - c.y) / orthographicSize + 1) * Screen.height / 2, position.z - c.z);
 		}
 
-		internal bool Sees(Vector3 position)
+		/// <summary>Whether the position lies in the camera's view; not Unity's API, the host and Engine use it.</summary>
+		public bool Sees(Vector3 position)
 		{
 			Vector3 p = WorldToScreenPoint(position);
 			return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;

@@ -221,14 +221,15 @@ namespace UnityEngine
 				o.transform.position += body.velocity * Step;
 				o.transform.rotation = Quaternion.Euler(body.angularVelocity * (Step * 180 / (float)Math.PI)) * o.transform.rotation;
 			}
-			GameObject[] solid = objects.Where(o => o.GetComponent<Collider>() != null).ToArray();
+			Collider[] solid = objects.Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToArray();
+			bool[] moving = solid.Select(c => c.rigidbody != null).ToArray();
 			HashSet<(GameObject, GameObject)> now = new HashSet<(GameObject, GameObject)>();
 			for (int i = 0; i < solid.Length; i++)
 				for (int j = i + 1; j < solid.Length; j++)
 				{
-					GameObject a = solid[i], b = solid[j];
-					Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
-					if ((a.rigidbody == null && b.rigidbody == null) || !ca.Overlaps(cb))
+					Collider ca = solid[i], cb = solid[j];
+					GameObject a = ca.gameObject, b = cb.gameObject;
+					if ((!moving[i] && !moving[j]) || !ca.Overlaps(cb))
 						continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b)))
