@@ -1,7 +1,7 @@
 #!/bin/sh
 # Sets up the game's database on this machine: installs MariaDB from Debian's packages where it is
-# missing, starts it, lets root@localhost in with the empty password over TCP (as the scripts'
-# connection string asks), and loads src/fruit_slice.sql.
+# missing, starts it, lets root@localhost in with the empty password over TCP (as the connection
+# string in src/StreamingAssets/database.txt asks), and loads src/fruit_slice.sql.
 set -e
 cd "$(dirname "$0")"
 if ! command -v mariadbd >/dev/null 2>&1; then

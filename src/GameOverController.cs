@@ -124,11 +124,11 @@ public virtual void insertInfo (string username, int score){
             //execute command  
 		  	cmd.ExecuteNonQuery();
 
-            //close connection
-            connection.Close();
-
         }catch(Exception ex){
             Debug.Log("Error: "+ex);
+        }finally{
+            //close connection
+            if(connection != null) connection.Close();
         }
 }
 	
@@ -144,7 +144,7 @@ public virtual void getData (){
         
         try{
             // Both methods in this class open connections with this string.
-            connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+            connectionString = DatabaseSettings.connectionString;
 			 connection = new MySqlConnection((string)connectionString);
 			connection.Open();
 
@@ -160,11 +160,11 @@ public virtual void getData (){
             {
 				results.Add("Username: " + mySqlDataReader["username"].ToString() + " - Score: " + mySqlDataReader["classic_score"].ToString());
             }
-            
-            //close connection
-            connection.Close();
         }catch(Exception ex){
             Debug.Log("Error: "+ex);
+        }finally{
+            //close connection
+            if(connection != null) connection.Close();
         }
 }
 

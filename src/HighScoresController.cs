@@ -150,7 +150,7 @@ public class HighScoresController : MonoBehaviour
 		try
 		{
 
-			connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+			connectionString = DatabaseSettings.connectionString;
 			
 			this.connection = new MySqlConnection(connectionString as string);
 			connection.Open();
@@ -167,14 +167,15 @@ public class HighScoresController : MonoBehaviour
 				resultsClassic.Add("Username: " + mySqlDataReader["username"] + " - Score: " + mySqlDataReader["classic_score"]);
 			}
 
-			connection.Close();
-
 
 		} catch(Exception e)
 		{
 			// Errors are only logged; the screen still draws whatever rows were read before the
 			// failure.
 			UnityEngine.Debug.Log("Error: " + e);
+		} finally
+		{
+			if (connection != null) connection.Close();
 		}
 
 	}
@@ -188,7 +189,7 @@ public class HighScoresController : MonoBehaviour
 		try
 		{
 			
-			connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+			connectionString = DatabaseSettings.connectionString;
 			
 			this.connection = new MySqlConnection(connectionString as string);
 			   
@@ -202,12 +203,13 @@ public class HighScoresController : MonoBehaviour
 				resultsArcade.Add("Username: " + mySqlDataReader["username"] + " - Score: " + mySqlDataReader["arcade_score"]);
 			}
 			
-			connection.Close();
-			
 			
 		} catch(Exception e)
 		{
 			UnityEngine.Debug.Log("Error: " + e);
+		} finally
+		{
+			if (connection != null) connection.Close();
 		}
 		
 	}
@@ -221,7 +223,7 @@ public class HighScoresController : MonoBehaviour
 		try
 		{
 			
-			connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+			connectionString = DatabaseSettings.connectionString;
 			
 			this.connection = new MySqlConnection(connectionString as string);
 			
@@ -235,12 +237,13 @@ public class HighScoresController : MonoBehaviour
 				resultsNinja.Add("Username: " + mySqlDataReader["username"] + " - Score: " + mySqlDataReader["ninja_score"]);
 			}
 			
-			connection.Close();
-			
 			
 		} catch(Exception e)
 		{
 			UnityEngine.Debug.Log("Error: " + e);
+		} finally
+		{
+			if (connection != null) connection.Close();
 		}
 		
 	}
@@ -254,7 +257,7 @@ public class HighScoresController : MonoBehaviour
 		try
 		{
 			
-			connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+			connectionString = DatabaseSettings.connectionString;
 			
 			this.connection = new MySqlConnection(connectionString as string);
 			   
@@ -268,12 +271,13 @@ public class HighScoresController : MonoBehaviour
 				resultsSlice.Add("Username: " + mySqlDataReader["username"] + " - Score: " + mySqlDataReader["slice_score"]);
 			}
 			
-			connection.Close();
-			
 			
 		} catch(Exception e)
 		{
 			UnityEngine.Debug.Log("Error: " + e);
+		} finally
+		{
+			if (connection != null) connection.Close();
 		}
 		
 	}

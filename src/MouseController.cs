@@ -205,6 +205,9 @@ public class MouseController : MonoBehaviour {
                 catch (System.Exception exception) {
                     Debug.Log("Error: " + exception);
                 }
+                finally {
+                    if (connection != null) connection.Close();
+                }
             }
         }
     }
@@ -246,7 +249,7 @@ public class MouseController : MonoBehaviour {
         try {
             // This assignment is the only place the connection string gets a value; deleteInfo and
             // the save in Update read it.
-            connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+            connectionString = DatabaseSettings.connectionString;
             connection = new MySqlConnection(connectionString.ToString());
             connection.Open();
 
@@ -258,10 +261,12 @@ public class MouseController : MonoBehaviour {
                 // table lacks it, the error is caught and logged.
                 results.Add("Username: " + mySqlDataReader["username"].ToString() + " - Score: " + mySqlDataReader["classic_score"].ToString());
             }
-            connection.Close();
         }
         catch (System.Exception exception) {
             Debug.Log("Error: " + exception);
+        }
+        finally {
+            if (connection != null) connection.Close();
         }
     }
 
@@ -279,6 +284,9 @@ public class MouseController : MonoBehaviour {
         }
         catch (System.Exception exception) {
             Debug.Log("Error: " + exception);
+        }
+        finally {
+            if (connection != null) connection.Close();
         }
     }
 

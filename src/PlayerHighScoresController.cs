@@ -104,7 +104,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsClassic = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = ("Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true");
+				connectionString = (DatabaseSettings.connectionString);
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -122,13 +122,14 @@ public class PlayerHighScoresController : MonoBehaviour
 					// score.
 					resultsClassic.Add("Username: " + mySqlDataReader["username"].ToString() + " - Score: " + mySqlDataReader["classic_score"].ToString());
 				}
-					
-				// Close is reached only when no exception occurs.
-				connection.Close();				
 			}
 			catch (Exception err)
 			{
 				Debug.Log("Error: " + err);
+			}
+			finally
+			{
+				if (connection != null) connection.Close();
 			}
 	}
 		
@@ -140,7 +141,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsArcade = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = ("Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true");
+				connectionString = (DatabaseSettings.connectionString);
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -152,12 +153,14 @@ public class PlayerHighScoresController : MonoBehaviour
 				{
 					resultsArcade.Add("Username: " + mySqlDataReader["username"].ToString() + " - Score: " + mySqlDataReader["arcade_score"].ToString());
 				}
-					
-				connection.Close();				
 			}
 			catch (Exception err)
 			{
 				Debug.Log("Error: " + err);
+			}
+			finally
+			{
+				if (connection != null) connection.Close();
 			}
 	}
 		
@@ -169,7 +172,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsNinja = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = ("Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true");
+				connectionString = (DatabaseSettings.connectionString);
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -181,12 +184,14 @@ public class PlayerHighScoresController : MonoBehaviour
 				{
 					resultsNinja.Add("Username: " + mySqlDataReader["username"].ToString() + " - Score: " + mySqlDataReader["ninja_score"].ToString());
 				}
-					
-				connection.Close();				
 			}
 			catch (Exception err)
 			{
 				Debug.Log("Error: " + err);
+			}
+			finally
+			{
+				if (connection != null) connection.Close();
 			}
 	}
 		
@@ -198,7 +203,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsSlice = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = ("Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true");
+				connectionString = (DatabaseSettings.connectionString);
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -210,12 +215,14 @@ public class PlayerHighScoresController : MonoBehaviour
 				{
 					resultsSlice.Add("Username: " + mySqlDataReader["username"].ToString() + " - Score: " + mySqlDataReader["slice_score"].ToString());
 				}
-					
-				connection.Close();				
 			}
 			catch (Exception err)
 			{
 				Debug.Log("Error: " + err);
+			}
+			finally
+			{
+				if (connection != null) connection.Close();
 			}
 	}
 }

@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 sealed class Game
 {
-	const string Connection = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+	static readonly string Connection = DatabaseSettings.connectionString;
 	readonly Host host;
 
 	public Game()

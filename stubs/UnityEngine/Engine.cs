@@ -43,6 +43,9 @@ namespace UnityEngine
 		public static void LoadLevel(int index) => Engine.pendingLevel = index;
 
 		public static void Quit() => Engine.quit = true;
+
+		/// <summary>The files that ship beside the game, copied next to the program.</summary>
+		public static string streamingAssetsPath => System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 	}
 
 	public static class Debug
