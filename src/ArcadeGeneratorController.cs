@@ -101,25 +101,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 				{
 					// Pineapples start at y = -12 and everything else at -10. Keep the heights
 					// apart if the prefabs' sizes depend on it.
-					tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+					tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 				}
 				else
 				{
 					if (randFruit == 2)
 					{
-						tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+						tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 					}
 					else
 					{
 						if (randFruit == 3)
 						{
-							tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+							tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 						}
 						else
 						{
 							if (randFruit == 4)
 							{
-								tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+								tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 							}
 						}
 					}
@@ -150,25 +150,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 					randFruit2 = UnityEngine.Random.Range(1, 5);
 					if (randFruit2 == 1)
 					{
-						tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+						tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 					}
 					else
 					{
 						if (randFruit2 == 2)
 						{
-							tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+							tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 						}
 						else
 						{
 							if (randFruit2 == 3)
 							{
-								tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+								tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 							}
 							else
 							{
 								if (randFruit2 == 4)
 								{
-									tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+									tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 								}
 							}
 						}
@@ -195,25 +195,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 						Debug.Log(randFruit);
 						if (randFruit3 == 1)
 						{
-							tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+							tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 						}
 						else
 						{
 							if (randFruit3 == 2)
 							{
-								tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+								tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 							}
 							else
 							{
 								if (randFruit3 == 3)
 								{
-									tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+									tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 								}
 								else
 								{
 									if (randFruit3 == 4)
 									{
-										tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+										tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 									}
 									else
 									{
@@ -228,19 +228,19 @@ public class ArcadeGeneratorController : MonoBehaviour
 												int togetherRand = UnityEngine.Random.Range(1, 4);
 												if (togetherRand == 1)
 												{
-													tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+													tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 												}
 												else
 												{
 													if (togetherRand == 2)
 													{
-														tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+														tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 													}
 													else
 													{
 														if (togetherRand == 3)
 														{
-															tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+															tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 														}
 													}
 												}
@@ -285,25 +285,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 							randFruit4 = UnityEngine.Random.Range(1, 10);
 							if (randFruit4 == 1)
 							{
-								tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+								tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 							}
 							else
 							{
 								if (randFruit4 == 2)
 								{
-									tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+									tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 								}
 								else
 								{
 									if (randFruit4 == 3)
 									{
-										tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+										tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 									}
 									else
 									{
 										if (randFruit4 == 4)
 										{
-											tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+											tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 										}
 										else
 										{
@@ -316,19 +316,19 @@ public class ArcadeGeneratorController : MonoBehaviour
 													int togetherRand4 = UnityEngine.Random.Range(1, 4);
 													if (togetherRand4 == 1)
 													{
-														tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+														tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 													}
 													else
 													{
 														if (togetherRand4 == 2)
 														{
-															tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+															tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 														}
 														else
 														{
 															if (togetherRand4 == 3)
 															{
-																tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+																tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 															}
 														}
 													}
@@ -365,25 +365,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 							randFruit5 = UnityEngine.Random.Range(1, 12);
 							if (randFruit5 == 1)
 							{
-								tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+								tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 							}
 							else
 							{
 								if (randFruit5 == 2)
 								{
-									tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+									tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 								}
 								else
 								{
 									if (randFruit5 == 3)
 									{
-										tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+										tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 									}
 									else
 									{
 										if (randFruit5 == 4 || randFruit5 == 5 || randFruit5 == 6)
 										{
-											tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+											tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 										}
 										else
 										{
@@ -398,25 +398,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 													int togetherRand5 = UnityEngine.Random.Range(1, 5);
 													if (togetherRand5 == 1)
 													{
-														tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+														tempObj = UnityEngine.Object.Instantiate(pineapple, new Vector3(xPos, - 12, 5), Quaternion.identity) as GameObject;
 													}
 													else
 													{
 														if (togetherRand5 == 2)
 														{
-															tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+															tempObj = UnityEngine.Object.Instantiate(apple, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 														}
 														else
 														{
 															if (togetherRand5 == 3)
 															{
-																tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+																tempObj = UnityEngine.Object.Instantiate(lemon, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 															}
 															else
 															{
 																if (togetherRand5 == 4)
 																{
-																	tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), new Quaternion(0, 0, 0, 0)) as GameObject;
+																	tempObj = UnityEngine.Object.Instantiate(bomb, new Vector3(xPos, - 10, 5), Quaternion.identity) as GameObject;
 																}
 															}
 														}
@@ -482,25 +482,25 @@ public class ArcadeGeneratorController : MonoBehaviour
 				// nothing. Restored objects are placed but get no force.
 				if (checkObject == "1")
 				{
-					UnityEngine.Object.Instantiate(pineapple, new Vector3(checkX, checkY, 5), new Quaternion(0, 0, 0, 0));
+					UnityEngine.Object.Instantiate(pineapple, new Vector3(checkX, checkY, 5), Quaternion.identity);
 				}
 				else
 				{
 					if (checkObject == "2")
 					{
-						UnityEngine.Object.Instantiate(apple, new Vector3(checkX, checkY, 5), new Quaternion(0, 0, 0, 0));
+						UnityEngine.Object.Instantiate(apple, new Vector3(checkX, checkY, 5), Quaternion.identity);
 					}
 					else
 					{
 						if (checkObject == "3")
 						{
-							UnityEngine.Object.Instantiate(lemon, new Vector3(checkX, checkY, 5), new Quaternion(0, 0, 0, 0));
+							UnityEngine.Object.Instantiate(lemon, new Vector3(checkX, checkY, 5), Quaternion.identity);
 						}
 						else
 						{
 							if (checkObject == "4")
 							{
-								UnityEngine.Object.Instantiate(bomb, new Vector3(checkX, checkY, 5), new Quaternion(0, 0, 0, 0));
+								UnityEngine.Object.Instantiate(bomb, new Vector3(checkX, checkY, 5), Quaternion.identity);
 							}
 						}
 					}
@@ -604,7 +604,7 @@ public class ArcadeGeneratorController : MonoBehaviour
 		try
 		{
 			// Pooling is on, so Close returns the connection to the pool.
-			connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+			connectionString = DatabaseSettings.connectionString;
 			connection = new MySqlConnection((string)RuntimeServices.Coerce(connectionString, typeof(string)));
 			connection.Open();
 			mySqlCommand = new MySqlCommand("SELECT score, time, object_xpos, object_ypos, object_type FROM state WHERE username = @username", connection);
@@ -618,12 +618,18 @@ public class ArcadeGeneratorController : MonoBehaviour
 				objectYPosResults.Add(((object)mySqlDataReader["object_ypos"]).ToString());
 				objectTypesResults.Add(((object)mySqlDataReader["object_type"]).ToString());
 			}
-			connection.Close();
-			Debug.Log("Connection Closed");
 		}
 		catch (Exception e)
 		{
 			Debug.Log(RuntimeServices.op_Addition("Error: ", e));
+		}
+		finally
+		{
+			if (connection != null)
+			{
+				connection.Close();
+				Debug.Log("Connection Closed");
+			}
 		}
 	}
 	
@@ -648,6 +654,11 @@ public class ArcadeGeneratorController : MonoBehaviour
 		catch (Exception e)
 		{
 			Debug.Log(RuntimeServices.op_Addition("Error: ", e));
+		}
+		finally
+		{
+			if (connection != null)
+				connection.Close();
 		}
 	}
 	

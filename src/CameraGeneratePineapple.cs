@@ -27,13 +27,13 @@ public class CameraGeneratePineapple : MonoBehaviour {
 				counter++;
 				int randFruit = Random.Range(1, 4);
 				if (randFruit == 1) {
-					tempObj = (GameObject)Instantiate(pineapple, new Vector3(xPos, -10, 5), new Quaternion(0, 0, 0, 0));
+					tempObj = (GameObject)Instantiate(pineapple, new Vector3(xPos, -10, 5), Quaternion.identity);
 				} else if (randFruit == 2) {
-					tempObj = (GameObject)Instantiate(apple, new Vector3(xPos, -10, 5), new Quaternion(0, 0, 0, 0));
+					tempObj = (GameObject)Instantiate(apple, new Vector3(xPos, -10, 5), Quaternion.identity);
 				} else if (randFruit == 3) {
-					tempObj = (GameObject)Instantiate(lemon, new Vector3(xPos, -10, 5), new Quaternion(0, 0, 0, 0));
+					tempObj = (GameObject)Instantiate(lemon, new Vector3(xPos, -10, 5), Quaternion.identity);
 				} else if (randFruit == 4) {
-					tempObj = (GameObject)Instantiate(pineapple, new Vector3(xPos, -10, 5), new Quaternion(0, 0, 0, 0));
+					tempObj = (GameObject)Instantiate(pineapple, new Vector3(xPos, -10, 5), Quaternion.identity);
 				}
 				// Physics must be live before AddForce, or the push has no effect.
 				tempObj.rigidbody.isKinematic = false;

@@ -48,13 +48,13 @@ public class ClassicGeneratorController : MonoBehaviour {
 				// cannot occur here.
 				randFruit = Mathf.FloorToInt(Random.Range(1,4));
 				if(randFruit == 1)
-					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit == 2)
-					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit == 3)
-					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit == 4)
-					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 					
 				// The prefab is switched to dynamic physics before the force is applied, so
 				// AddForce moves it.
@@ -75,13 +75,13 @@ public class ClassicGeneratorController : MonoBehaviour {
 				// throw in four.
 				randFruit2 = Mathf.FloorToInt(Random.Range(1,5));
 				if(randFruit2 == 1)
-					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit2 == 2)
-					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit2 == 3)
-					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit2 == 4)
-					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 	
 				tempObj.rigidbody.isKinematic = false;
 				upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
@@ -99,13 +99,13 @@ public class ClassicGeneratorController : MonoBehaviour {
 				randFruit3 = Mathf.FloorToInt(Random.Range(1,8));
 				Debug.Log(randFruit);
 				if(randFruit3 == 1)
-					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit3 == 2)
-					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit3 == 3)
-					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit3 == 4)
-					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit3 >= 5){
 					// A cluster holds 2 or 3 fruits; togetherRand is 1..3, so clusters in this
 					// wave never hold a bomb.
@@ -114,11 +114,11 @@ public class ClassicGeneratorController : MonoBehaviour {
 					for(int i = 0; i < qtyRand; i++){
 						int togetherRand = Mathf.FloorToInt(Random.Range(1,4));
 						if(togetherRand == 1)
-							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 						else if(togetherRand == 2)
-							tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 						else if(togetherRand == 3)
-							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 						
 						// Each cluster member gets its own force but no torque.
 						tempObj.rigidbody.isKinematic = false;
@@ -148,24 +148,24 @@ public class ClassicGeneratorController : MonoBehaviour {
 				// Range(1,10) yields 1..9, so 5 of 9 throws are clusters of 2..4 fruits.
 				randFruit4 = Mathf.FloorToInt(Random.Range(1,10));
 				if(randFruit4 == 1)
-					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit4 == 2)
-					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit4 == 3)
-					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit4 == 4)
-					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit4 >= 5){
 					int qtyRand4 = Mathf.FloorToInt(Random.Range(2,5));
 					Debug.Log(qtyRand4);
 					for(int j = 0; j < qtyRand4; j++){
 						int togetherRand4 = Mathf.FloorToInt(Random.Range(1,4));
 						if(togetherRand4 == 1)
-							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 						else if(togetherRand4 == 2)
-							tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 						else if(togetherRand4 == 3)
-							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 						
 						tempObj.rigidbody.isKinematic = false;
 						upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
@@ -190,26 +190,26 @@ public class ClassicGeneratorController : MonoBehaviour {
 				// objects that may include bombs.
 				randFruit5 = Mathf.FloorToInt(Random.Range(1,12));
 				if(randFruit5 == 1)
-					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit5 == 2)
-					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit5 == 3)
-					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit5 == 4 || randFruit5 == 5 || randFruit5 == 6)
-					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit5 >= 7){
 					int qtyRand5 = Mathf.FloorToInt(Random.Range(2,6));
 					Debug.Log(qtyRand5);
 					for(int k = 0; k < qtyRand5; k++){
 						int togetherRand5 = Mathf.FloorToInt(Random.Range(1,5));
 						if(togetherRand5 == 1)
-							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 						else if(togetherRand5 == 2)
-							tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(apple, new Vector3(xPos, -10, 5),Quaternion.identity);
 						else if(togetherRand5 == 3)
-							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 						else if(togetherRand5 == 4)
-							tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),new Quaternion (0, 0, 0, 0));
+							tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 						
 						tempObj.rigidbody.isKinematic = false;
 						upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
@@ -260,13 +260,13 @@ public class ClassicGeneratorController : MonoBehaviour {
 				checkY = int.Parse((string)objectYPosResults[t]);
 				// The type codes 1..4 match the prefab numbering used in throwFruit.
 				if(checkObject == "1")
-					Instantiate(pineapple, new Vector3(checkX, checkY, 5),new Quaternion (0, 0, 0, 0));
+					Instantiate(pineapple, new Vector3(checkX, checkY, 5),Quaternion.identity);
 				else if(checkObject == "2")
-					Instantiate(apple, new Vector3(checkX, checkY, 5),new Quaternion (0, 0, 0, 0));
+					Instantiate(apple, new Vector3(checkX, checkY, 5),Quaternion.identity);
 				else if(checkObject == "3")
-					Instantiate(lemon, new Vector3(checkX, checkY, 5),new Quaternion (0, 0, 0, 0));
+					Instantiate(lemon, new Vector3(checkX, checkY, 5),Quaternion.identity);
 				else if(checkObject == "4")
-					Instantiate(bomb, new Vector3(checkX, checkY, 5),new Quaternion (0, 0, 0, 0));
+					Instantiate(bomb, new Vector3(checkX, checkY, 5),Quaternion.identity);
 			}
 			
 			// Every row carries the round's lives and score, so only the first row is read. If
@@ -285,9 +285,11 @@ public class ClassicGeneratorController : MonoBehaviour {
 			
 			counter = 0;
 			MainMenu2Controller.levelSelected = "Classic";
-			// deleteInfo reuses connectionString, which getData sets, so getData must run first.
+			// deleteInfo reuses connectionString, which getData sets, so getData must run first. A
+			// save that getData could not read is kept, so it can still be loaded.
 			yield return new WaitForSeconds(1);
-			deleteInfo();
+			if(objectTypesResults.length > 0)
+				deleteInfo();
 		}
 		else{
 			// Only the fresh-start path resets myTime; a restored round keeps its value.
@@ -320,7 +322,7 @@ public class ClassicGeneratorController : MonoBehaviour {
 		objectXPosResults = new UnityScript.Lang.Array();
 		objectYPosResults = new UnityScript.Lang.Array();
 		try{
-		connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+		connectionString = DatabaseSettings.connectionString;
 		connection = new MySqlConnection((string)connectionString);
 		connection.Open();
 		mySqlCommand = new MySqlCommand("SELECT score, live, object_xpos, object_ypos, object_type FROM state WHERE username = @username", connection);
@@ -336,11 +338,14 @@ public class ClassicGeneratorController : MonoBehaviour {
 			objectYPosResults.Add(mySqlDataReader["object_ypos"]+"");
 			objectTypesResults.Add(mySqlDataReader["object_type"]+"");
 		}
-		connection.Close();
-		Debug.Log("Connection Closed");
 		
 		}catch(System.Exception err){
 			Debug.Log("Error: " + err);
+		}finally{
+			if(connection != null){
+				connection.Close();
+				Debug.Log("Connection Closed");
+			}
 		}
 	}
 	
@@ -360,6 +365,8 @@ public class ClassicGeneratorController : MonoBehaviour {
 		
 		}catch(System.Exception err){
 			Debug.Log("Error: " + err);
+		}finally{
+			if(connection != null) connection.Close();
 		}
 	}
 }

@@ -130,7 +130,7 @@ public virtual void getData (){
         gameTypeResults = new UnityScript.Lang.Array();
         
         try{
-            connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+            connectionString = DatabaseSettings.connectionString;
 			 connection = new MySqlConnection((string)connectionString);
 			connection.Open();
 
@@ -148,11 +148,11 @@ public virtual void getData (){
 				// username plus a mode name.
 				usernameResults.Add(mySqlDataReader["username"].ToString() + " - " + mySqlDataReader["game_type"].ToString());
             }
-            
-            //close connection
-            connection.Close();
         }catch(Exception ex){
             Debug.Log("Error: "+ex);
+        }finally{
+            //close connection
+            if(connection != null) connection.Close();
         }
 }
 	

@@ -76,16 +76,16 @@ public class NinjaGeneratorController : MonoBehaviour
         // The pineapple spawns at y = -12 and every other object at y = -10. All objects use z =
         // 5.
         if (randFruit == 1)
-          tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+          tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
         else
           if (randFruit == 2)
-            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
           else
             if (randFruit == 3)
-              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
             else
               if (randFruit == 4)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
         // isKinematic is cleared before AddForce because a kinematic body ignores forces.
         tempObj.rigidbody.isKinematic = false;
         // upVector is a field, so z keeps whatever value it already held and carries into every
@@ -106,16 +106,16 @@ public class NinjaGeneratorController : MonoBehaviour
           // Range(1, 5) yields 1 to 4, which makes each throw a bomb one time in four.
           randFruit2 = UnityEngine.Random.Range(1, 5);
           if (randFruit2 == 1)
-            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
           else
             if (randFruit2 == 2)
-              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
             else
               if (randFruit2 == 3)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
               else
                 if (randFruit2 == 4)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
           tempObj.rigidbody.isKinematic = false;
           upVector.x = UnityEngine.Random.Range(-250, 250);
           upVector.y = UnityEngine.Random.Range(700, 900);
@@ -134,16 +134,16 @@ public class NinjaGeneratorController : MonoBehaviour
             randFruit3 = UnityEngine.Random.Range(1, 8);
             UnityEngine.Debug.Log(randFruit);
             if (randFruit3 == 1)
-              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
             else
               if (randFruit3 == 2)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
               else
                 if (randFruit3 == 3)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                 else
                   if (randFruit3 == 4)
-                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                   else
                     if (randFruit3 >= 5)
                     {
@@ -157,13 +157,13 @@ public class NinjaGeneratorController : MonoBehaviour
                         // no bombs.
                         int togetherRand = (UnityEngine.Random.Range(1, 4));
                         if (togetherRand == 1)
-                          tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                          tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
                         else
                           if (togetherRand == 2)
-                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                           else
                             if (togetherRand == 3)
-                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                         tempObj.rigidbody.isKinematic = false;
                         upVector.x = UnityEngine.Random.Range(-250, 250);
                         upVector.y = UnityEngine.Random.Range(700, 900);
@@ -193,16 +193,16 @@ public class NinjaGeneratorController : MonoBehaviour
               // Range(1, 10) yields 1 to 9, so 5 to 9 (5 in 9) throw a group.
               randFruit4 = UnityEngine.Random.Range(1, 10);
               if (randFruit4 == 1)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
               else
                 if (randFruit4 == 2)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                 else
                   if (randFruit4 == 3)
-                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                   else
                     if (randFruit4 == 4)
-                      tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                      tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                     else
                       if (randFruit4 >= 5)
                       {
@@ -213,13 +213,13 @@ public class NinjaGeneratorController : MonoBehaviour
                         {
                           int togetherRand4 = (UnityEngine.Random.Range(1, 4));
                           if (togetherRand4 == 1)
-                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
                           else
                             if (togetherRand4 == 2)
-                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                             else
                               if (togetherRand4 == 3)
-                                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                           tempObj.rigidbody.isKinematic = false;
                           upVector.x = UnityEngine.Random.Range(-250, 250);
                           upVector.y = UnityEngine.Random.Range(700, 900);
@@ -245,16 +245,16 @@ public class NinjaGeneratorController : MonoBehaviour
               // 11) throw a group.
               randFruit5 = UnityEngine.Random.Range(1, 12);
               if (randFruit5 == 1)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
               else
                 if (randFruit5 == 2)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                 else
                   if (randFruit5 == 3)
-                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                   else
                     if (((randFruit5 == 4) || (randFruit5 == 5)) || (randFruit5 == 6))
-                      tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                      tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                     else
                       if (randFruit5 >= 7)
                       {
@@ -266,16 +266,16 @@ public class NinjaGeneratorController : MonoBehaviour
                         {
                           int togetherRand5 = (UnityEngine.Random.Range(1, 5));
                           if (togetherRand5 == 1)
-                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
                           else
                             if (togetherRand5 == 2)
-                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                             else
                               if (togetherRand5 == 3)
-                                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                               else
                                 if (togetherRand5 == 4)
-                                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0)));
+                                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
                           tempObj.rigidbody.isKinematic = false;
                           upVector.x = UnityEngine.Random.Range(-250, 250);
                           upVector.y = UnityEngine.Random.Range(700, 900);
@@ -330,16 +330,16 @@ public class NinjaGeneratorController : MonoBehaviour
         // Restored objects get no force and no change to isKinematic, so they keep whatever
         // physics state the prefab has.
         if (checkObject == "1")
-          UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0));
+          UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
         else
           if (checkObject == "2")
-            UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0));
+            UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
           else
             if (checkObject == "3")
-              UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0));
+              UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
             else
               if (checkObject == "4")
-                UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), new UnityEngine.Quaternion((float)0, (float)0, (float)0, (float)0));
+                UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
       }
       IEnumerator timeEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(timeResult);
       while (timeEnumerator.MoveNext())
@@ -459,7 +459,7 @@ public class NinjaGeneratorController : MonoBehaviour
     objectYPosResults = new Array();
     try
     {
-      connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+      connectionString = DatabaseSettings.connectionString;
       connection = new MySqlConnection(AsString(connectionString));
       connection.Open();
       mySqlCommand = new MySqlCommand("SELECT score, time, object_xpos, object_ypos, object_type FROM state WHERE username = @username", connection);
@@ -475,12 +475,18 @@ public class NinjaGeneratorController : MonoBehaviour
         objectYPosResults.Add("" + System.Convert.ToString(mySqlDataReader["object_ypos"]));
         objectTypesResults.Add("" + System.Convert.ToString(mySqlDataReader["object_type"]));
       }
-      connection.Close();
-      UnityEngine.Debug.Log("Connection Closed");
     }
     catch (System.Exception e)
     {
       UnityEngine.Debug.Log("Error: " + RuntimeServices.op_Addition("", e));
+    }
+    finally
+    {
+      if (connection != null)
+      {
+        connection.Close();
+        UnityEngine.Debug.Log("Connection Closed");
+      }
     }
   }
 
@@ -503,6 +509,11 @@ public class NinjaGeneratorController : MonoBehaviour
     catch (System.Exception e)
     {
       UnityEngine.Debug.Log("Error: " + RuntimeServices.op_Addition("", e));
+    }
+    finally
+    {
+      if (connection != null)
+        connection.Close();
     }
   }
 

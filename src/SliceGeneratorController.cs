@@ -70,19 +70,19 @@ public class SliceGeneratorController: MonoBehaviour {
 				if (randFruit == 1)
 				{
 					// The pineapple starts two units lower than the other fruit.
-					tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+					tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
 				}
 				else
 				{
 					if (randFruit == 2)
 					{
-						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 					}
 					else
 					{
 						if (randFruit == 3)
 						{
-							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 						}
 					}
 				}
@@ -109,19 +109,19 @@ public class SliceGeneratorController: MonoBehaviour {
 					randFruit2 = UnityEngine.Random.Range(1, 4);
 					if (randFruit2 == 1)
 					{
-						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
 					}
 					else
 					{
 						if (randFruit2 == 2)
 						{
-							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 						}
 						else
 						{
 							if (randFruit2 == 3)
 							{
-								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 							}
 						}
 					}
@@ -145,19 +145,19 @@ public class SliceGeneratorController: MonoBehaviour {
 					randFruit3 = UnityEngine.Random.Range(1, 12);
 					if (randFruit3 == 1)
 					{
-						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
 					}
 					else
 					{
 						if (randFruit3 == 2)
 						{
-							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 						}
 						else
 						{
 							if (randFruit3 == 3)
 							{
-								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 							}
 							else
 							{
@@ -177,19 +177,19 @@ public class SliceGeneratorController: MonoBehaviour {
 											togetherRand = UnityEngine.Random.Range(1, 4);
 											if (togetherRand == 1)
 											{
-												tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+												tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
 											}
 											else
 											{
 												if (togetherRand == 2)
 												{
-													tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+													tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 												}
 												else
 												{
 													if (togetherRand == 3)
 													{
-														tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+														tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
 													}
 												}
 											}
@@ -253,19 +253,19 @@ public class SliceGeneratorController: MonoBehaviour {
 					checkY = System.Int32.Parse(System.Convert.ToString(objectYPosResults[i_1]));
 					if (checkObject == "1")
 					{
-						UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)checkX, (float)checkY, (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+						UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
 					}
 					else
 					{
 						if (checkObject == "2")
 						{
-							UnityEngine.Object.Instantiate(this.apple, new Vector3((float)checkX, (float)checkY, (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+							UnityEngine.Object.Instantiate(this.apple, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
 						}
 						else
 						{
 							if (checkObject == "3")
 							{
-								UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)checkX, (float)checkY, (float)5), new Quaternion((float)0, (float)0, (float)0, (float)0));
+								UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
 							}
 						}
 					}
@@ -384,7 +384,7 @@ public class SliceGeneratorController: MonoBehaviour {
 		objectYPosResults = new UnityScript.Lang.Array();
 		try
 		{
-			connectionString = "Server=localhost;Database=fruit_slice;UserID=root;Password=;Pooling=true";
+			connectionString = DatabaseSettings.connectionString;
 			connection = new MySqlConnection((string)connectionString);
 			connection.Open();
 			// The username goes in as a parameter rather than being joined into the SQL text.
@@ -399,12 +399,18 @@ public class SliceGeneratorController: MonoBehaviour {
 				objectYPosResults.Add(((object)mySqlDataReader["object_ypos"]).ToString());
 				objectTypesResults.Add(((object)mySqlDataReader["object_type"]).ToString());
 			}
-			connection.Close();
-			UnityEngine.Debug.Log("Connection Closed");
 		}
 		catch (System.Exception e)
 		{
 			UnityEngine.Debug.Log("Error: " + e);
+		}
+		finally
+		{
+			if (connection != null)
+			{
+				connection.Close();
+				UnityEngine.Debug.Log("Connection Closed");
+			}
 		}
 	}
 
@@ -428,6 +434,11 @@ public class SliceGeneratorController: MonoBehaviour {
 		catch (System.Exception e)
 		{
 			UnityEngine.Debug.Log("Error: " + e);
+		}
+		finally
+		{
+			if (connection != null)
+				connection.Close();
 		}
 	}
 
