@@ -51,11 +51,11 @@ public class HighScoresController : MonoBehaviour
 
 		// Centres the 300-wide title label horizontally.
 		var x = Screen.width / 2 - 150;
-		// This is the Back button's horizontal position, despite its name: 320 from the right edge
-		// with a 300-wide button leaves a 20 pixel margin.
-		var y = Screen.width - 320;
+		// The Back button's horizontal position: 320 from the right edge with a 300-wide button
+		// leaves a 20 pixel margin.
+		var x2 = Screen.width - 320;
 		// 70 from the bottom with a 50-high button leaves a 20 pixel margin below it.
-		var z = Screen.height - 70;
+		var y = Screen.height - 70;
 		
 		GUI.Label (new Rect (x, 20, 300, 50), "Fruit Slice");
 
@@ -132,7 +132,7 @@ public class HighScoresController : MonoBehaviour
 		}
 
 		// Application.LoadLevel(1) loads the scene at build index 1.
-		if (GUI.Button (new Rect (y, z, 300, 50), "Back"))
+		if (GUI.Button (new Rect (x2, y, 300, 50), "Back"))
 		{
 			// Load the main menu
 			Application.LoadLevel(1);
