@@ -644,12 +644,12 @@ public class ArcadeGeneratorController : MonoBehaviour
 		{
 			connection = new MySqlConnection((string)RuntimeServices.Coerce(connectionString, typeof(string)));
 			connection.Open();
-			string q = null;
-			q = "DELETE FROM state WHERE username = @username";
-			MySqlCommand qu1;
-			qu1 = new MySqlCommand(q, connection);
-			qu1.Parameters.AddWithValue("@username", MainMenuController.myUsername);
-			qu1.ExecuteNonQuery();
+			string deleteString = null;
+			deleteString = "DELETE FROM state WHERE username = @username";
+			MySqlCommand deleteCommand;
+			deleteCommand = new MySqlCommand(deleteString, connection);
+			deleteCommand.Parameters.AddWithValue("@username", MainMenuController.myUsername);
+			deleteCommand.ExecuteNonQuery();
 		}
 		catch (Exception e)
 		{

@@ -499,12 +499,12 @@ public class NinjaGeneratorController : MonoBehaviour
     {
       connection = new MySqlConnection(AsString(connectionString));
       connection.Open();
-      MySqlCommand mySqlInsertCommand = null;
-      string mySqlDataDeleteString = default(string);
-      mySqlDataDeleteString = "DELETE FROM state WHERE username = @username";
-      mySqlInsertCommand = new MySqlCommand(mySqlDataDeleteString, connection);
-      mySqlInsertCommand.Parameters.AddWithValue("@username", MainMenuController.myUsername);
-      mySqlInsertCommand.ExecuteNonQuery();
+      MySqlCommand deleteCommand = null;
+      string deleteString = default(string);
+      deleteString = "DELETE FROM state WHERE username = @username";
+      deleteCommand = new MySqlCommand(deleteString, connection);
+      deleteCommand.Parameters.AddWithValue("@username", MainMenuController.myUsername);
+      deleteCommand.ExecuteNonQuery();
     }
     catch (System.Exception e)
     {

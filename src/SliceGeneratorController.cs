@@ -424,12 +424,12 @@ public class SliceGeneratorController: MonoBehaviour {
 		{
 			connection = new MySqlConnection(System.Convert.ToString(connectionString));
 			connection.Open();
-			MySqlCommand mySQLCommand = null;
-			string myExecuteQuery = null;
-			myExecuteQuery = "DELETE FROM state WHERE username = @username";
-			mySQLCommand = new MySqlCommand(myExecuteQuery, connection);
-			mySQLCommand.Parameters.AddWithValue("@username", MainMenuController.myUsername);
-			mySQLCommand.ExecuteNonQuery();
+			MySqlCommand deleteCommand = null;
+			string deleteString = null;
+			deleteString = "DELETE FROM state WHERE username = @username";
+			deleteCommand = new MySqlCommand(deleteString, connection);
+			deleteCommand.Parameters.AddWithValue("@username", MainMenuController.myUsername);
+			deleteCommand.ExecuteNonQuery();
 		}
 		catch (System.Exception e)
 		{
