@@ -464,8 +464,6 @@ public class ArcadeGeneratorController : MonoBehaviour
 			// getData fills the result arrays from the saved state; on a database error they are
 			// just left as they are.
 			getData();
-			int i = default(int);
-			i = 0;
 			string checkObject = null;
 			int checkX = default(int);
 			int checkY = default(int);
@@ -559,7 +557,6 @@ public class ArcadeGeneratorController : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool x = true;
 		// This is copied before timeLeft is recalculated, so the shared value lags one frame
 		// behind.
 		MainMenu2Controller.myTime = timeLeft;
@@ -571,14 +568,14 @@ public class ArcadeGeneratorController : MonoBehaviour
 			Application.LoadLevel(3);
 		}
 		// The remaining time is shown only once timer is set, which hides it during the countdown.
-		if (timer == x)
+		if (timer)
 		{
 			guiText.anchor = TextAnchor.UpperRight;
 			guiText.pixelOffset = new Vector2((float)930, (float)710);
 			guiText.text = RuntimeServices.op_Addition(((int)timeLeft), " sec");
 			// playSound makes the warning sound play only once at 5 seconds or less. Start sets it
 			// to true again.
-			if (timeLeft <= 5 && playSound == x)
+			if (timeLeft <= 5 && playSound)
 			{
 				PlaySound();
 				playSound = false;

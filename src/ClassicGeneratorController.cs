@@ -243,7 +243,6 @@ public class ClassicGeneratorController : MonoBehaviour {
 			// getData fills the result arrays one entry per row, so index t refers to the same row
 			// in every array.
 			getData();
-			int i = 0;
 			string checkObject = null;
 			int checkX;
 			int checkY;

@@ -305,14 +305,11 @@ public class NinjaGeneratorController : MonoBehaviour
   /// </summary>
   public virtual IEnumerator Start()
   {
-    bool ey = true;
-    // isLoad is compared with true, which behaves the same as testing it directly.
-    if (MainMenu2Controller.isLoad == ey)
+    if (MainMenu2Controller.isLoad)
     {
       // If getData fails, it only logs the error. The arrays then stay empty, no objects are
       // restored and endTime keeps its previous value.
       getData();
-      int i = 0;
       string checkObject = default(string);
       int checkX = default(int);
       int checkY = default(int);
@@ -411,7 +408,6 @@ public class NinjaGeneratorController : MonoBehaviour
   /// </summary>
   public virtual void Update()
   {
-    bool x = true;
     // This is assigned before timeLeft is recomputed, so MainMenu2Controller.myTime always holds
     // the previous frame's value.
     MainMenu2Controller.myTime = timeLeft;
@@ -425,14 +421,14 @@ public class NinjaGeneratorController : MonoBehaviour
       UnityEngine.Application.LoadLevel(3);
     // The label is taken over only once timer is true, so the 3-2-1 and "SLICE!!!" text from Start
     // is not overwritten.
-    if (timer == x)
+    if (timer)
     {
       GetComponent<UnityEngine.GUIText>().anchor = UnityEngine.TextAnchor.UpperRight;
       GetComponent<UnityEngine.GUIText>().pixelOffset = new UnityEngine.Vector2((float)930, (float)710);
       GetComponent<UnityEngine.GUIText>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("", timeLeft), " sec");
       // playSound is cleared right after playing, so the warning sounds once per round and not on
       // every frame.
-      if ((timeLeft <= 5) && (playSound == x))
+      if ((timeLeft <= 5) && playSound)
       {
         PlaySound();
         playSound = false;

@@ -228,29 +228,26 @@ public class SliceGeneratorController: MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		bool easyLoad = true;
-		if (MainMenu2Controller.isLoad == easyLoad)
+		if (MainMenu2Controller.isLoad)
 		{
 			getData();
 			UnityEngine.Debug.Log("Load is true");
-			int i = default(int);
-			i = 0;
 			string checkObject = null;
 			int checkX = default(int);
 			int checkY = default(int);
 			UnityEngine.Debug.Log("Start");
 			{
-				int i_1 = 0;
+				int t = 0;
 				// Each saved row holds one fruit; the type code picks the prefab, 1 pineapple, 2
 				// apple, 3 lemon, and any other code spawns nothing.
-				for (; i_1 < objectTypesResults.length; i_1++)
+				for (; t < objectTypesResults.length; t++)
 				{
-					UnityEngine.Debug.Log("Testing Here: " + objectTypesResults[i_1]);
-					checkObject = System.Convert.ToString(objectTypesResults[i_1]);
+					UnityEngine.Debug.Log("Testing Here: " + objectTypesResults[t]);
+					checkObject = System.Convert.ToString(objectTypesResults[t]);
 					// Positions are stored as text and parsed as whole numbers, so a non-numeric
 					// value throws here.
-					checkX = System.Int32.Parse(System.Convert.ToString(objectXPosResults[i_1]));
-					checkY = System.Int32.Parse(System.Convert.ToString(objectYPosResults[i_1]));
+					checkX = System.Int32.Parse(System.Convert.ToString(objectXPosResults[t]));
+					checkY = System.Int32.Parse(System.Convert.ToString(objectYPosResults[t]));
 					if (checkObject == "1")
 					{
 						UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
@@ -274,29 +271,29 @@ public class SliceGeneratorController: MonoBehaviour {
 			{
 				// Every row repeats the same time and score, so only the first row is read and the
 				// loop breaks at once.
-				System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(timeResult);
-				while (enumerator.MoveNext())
+				System.Collections.IEnumerator timeEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(timeResult);
+				while (timeEnumerator.MoveNext())
 				{
-					object time = enumerator.Current;
+					object time = timeEnumerator.Current;
 					{
 						// The saved value is the seconds left; adding the current time turns it
 						// back into an absolute end time, e.g. 40 saved at time 12.3 gives 52.
 						endTime = (int)(UnityEngine.Time.time + System.Int32.Parse(System.Convert.ToString(time)));
-						UnityScript.Lang.UnityRuntimeServices.Update(enumerator, time);
+						UnityScript.Lang.UnityRuntimeServices.Update(timeEnumerator, time);
 						UnityEngine.Debug.Log("Ti: " + System.Int32.Parse(System.Convert.ToString(time)));
-						UnityScript.Lang.UnityRuntimeServices.Update(enumerator, time);
+						UnityScript.Lang.UnityRuntimeServices.Update(timeEnumerator, time);
 						break;
 					}
 				}
 			}
 			UnityEngine.Debug.Log("The time is: " + endTime);
 			{
-				System.Collections.IEnumerator enumerator_1 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(scoreResult);
-				while (enumerator_1.MoveNext())
+				System.Collections.IEnumerator scoreEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(scoreResult);
+				while (scoreEnumerator.MoveNext())
 				{
-					object score = enumerator_1.Current;
+					object score = scoreEnumerator.Current;
 					MouseController.score = System.Int32.Parse(System.Convert.ToString(score));
-					UnityScript.Lang.UnityRuntimeServices.Update(enumerator_1, score);
+					UnityScript.Lang.UnityRuntimeServices.Update(scoreEnumerator, score);
 					UnityEngine.Debug.Log("Score: " + MouseController.score);
 					break;
 				}
@@ -341,8 +338,6 @@ public class SliceGeneratorController: MonoBehaviour {
 
 	public virtual void Update()
 	{
-		bool timerOn = true;
-
 		// This publishes the previous frame's value, before the recomputation below.
 		MainMenu2Controller.myTime = timeLeft;
 		timeLeft = (int)(endTime - UnityEngine.Time.time);
@@ -353,13 +348,13 @@ public class SliceGeneratorController: MonoBehaviour {
 		{
 			UnityEngine.Application.LoadLevel(3);
 		}
-		if (timer == timerOn)
+		if (timer)
 		{
 			this.guiText.anchor = TextAnchor.UpperRight;
 			this.guiText.pixelOffset = new Vector2(930, 710);
 			this.guiText.text = (System.Convert.ToString(timeLeft) + " sec");
 			// playSound lets the warning play only once, when five seconds remain.
-			if (timeLeft <= 5 && playSound == timerOn)
+			if (timeLeft <= 5 && playSound)
 			{
 				PlaySound();
 				playSound = false;
