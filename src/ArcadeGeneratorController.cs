@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using MySql.Data.MySqlClient;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using System.Collections;
 using System.Collections.Generic;
@@ -449,7 +448,7 @@ public class ArcadeGeneratorController : MonoBehaviour
 				}
 			}
 			// A whole number of seconds, from 1 to 3 depending on the tier.
-			yield return new WaitForSeconds((float)((int)randSeconds));
+			yield return new WaitForSeconds(randSeconds);
 		}
 	}
 	
@@ -470,12 +469,12 @@ public class ArcadeGeneratorController : MonoBehaviour
 			Debug.Log("Start");
 			for (int t = 0; t < objectTypesResults.length; t++)
 			{
-				Debug.Log(RuntimeServices.op_Addition("Testing Here: ", objectTypesResults[t]));
-				checkObject = (string)RuntimeServices.Coerce(objectTypesResults[t], typeof(string));
+				Debug.Log("Testing Here: " + objectTypesResults[t]);
+				checkObject = (string)objectTypesResults[t];
 				// Saved values come back as strings. int.Parse throws on a non-numeric value,
 				// which ends this coroutine before any fruit is thrown.
-				checkX = int.Parse((string)RuntimeServices.Coerce(objectXPosResults[t], typeof(string)));
-				checkY = int.Parse((string)RuntimeServices.Coerce(objectYPosResults[t], typeof(string)));
+				checkX = int.Parse((string)objectXPosResults[t]);
+				checkY = int.Parse((string)objectYPosResults[t]);
 				// Type codes: "1" pineapple, "2" apple, "3" lemon, "4" bomb. Any other code spawns
 				// nothing. Restored objects are placed but get no force.
 				if (checkObject == "1")
@@ -506,17 +505,17 @@ public class ArcadeGeneratorController : MonoBehaviour
 			}
 			// Only the first row's time is used, thanks to the break. It holds the seconds that
 			// were left, so with Time.time 10 and a saved "42", endTime is 52.
-			foreach (object time in RuntimeServices.GetEnumerable(timeResult))
+			foreach (object time in timeResult)
 			{
-				endTime = (int)(Time.time + int.Parse((string)RuntimeServices.Coerce(time, typeof(string))));
-				Debug.Log(RuntimeServices.op_Addition("Ti: ", ((int)int.Parse((string)RuntimeServices.Coerce(time, typeof(string))))));
+				endTime = (int)(Time.time + int.Parse((string)time));
+				Debug.Log("Ti: " + int.Parse((string)time));
 				break;
 			}
 			// Score is likewise taken from the first row only.
-			foreach (object score in RuntimeServices.GetEnumerable(scoreResult))
+			foreach (object score in scoreResult)
 			{
-				MouseController.score = int.Parse((string)RuntimeServices.Coerce(score, typeof(string)));
-				Debug.Log(RuntimeServices.op_Addition("Score: ", score));
+				MouseController.score = int.Parse((string)score);
+				Debug.Log("Score: " + score);
 				break;
 			}
 			// A restored round restarts the difficulty at tier one and skips the countdown.
@@ -527,7 +526,7 @@ public class ArcadeGeneratorController : MonoBehaviour
 			timer = true;
 			// The saved state is deleted one second after it was restored. If the scene ends
 			// within that second, the rows stay.
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			deleteInfo();
 		}
 		else
@@ -541,14 +540,14 @@ public class ArcadeGeneratorController : MonoBehaviour
 			MainMenu2Controller.levelSelected = "Arcade";
 			Debug.Log(MainMenu2Controller.levelSelected);
 			guiText.text = "3";
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			guiText.text = "2";
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			guiText.text = "1";
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			guiText.text = "SLICE!!!";
 			audio.PlayOneShot(gong);
-			yield return new WaitForSeconds((float)1);
+			yield return new WaitForSeconds(1);
 			guiText.text = " ";
 			timer = true;
 		}
@@ -561,7 +560,7 @@ public class ArcadeGeneratorController : MonoBehaviour
 		// behind.
 		MainMenu2Controller.myTime = timeLeft;
 		timeLeft = (int)(endTime - Time.time);
-		Debug.Log(RuntimeServices.op_Addition("Time Left: ", timeLeft));
+		Debug.Log("Time Left: " + timeLeft);
 		// LoadLevel is called on every frame with no time left, until the scene changes.
 		if (timeLeft <= 0)
 		{
@@ -571,8 +570,8 @@ public class ArcadeGeneratorController : MonoBehaviour
 		if (timer)
 		{
 			guiText.anchor = TextAnchor.UpperRight;
-			guiText.pixelOffset = new Vector2((float)930, (float)710);
-			guiText.text = RuntimeServices.op_Addition(((int)timeLeft), " sec");
+			guiText.pixelOffset = new Vector2(930, 710);
+			guiText.text = timeLeft + " sec";
 			// playSound makes the warning sound play only once at 5 seconds or less. Start sets it
 			// to true again.
 			if (timeLeft <= 5 && playSound)
@@ -602,23 +601,23 @@ public class ArcadeGeneratorController : MonoBehaviour
 		{
 			// Pooling is on, so Close returns the connection to the pool.
 			connectionString = DatabaseSettings.connectionString;
-			connection = new MySqlConnection((string)RuntimeServices.Coerce(connectionString, typeof(string)));
+			connection = new MySqlConnection((string)connectionString);
 			connection.Open();
 			mySqlCommand = new MySqlCommand("SELECT score, time, object_xpos, object_ypos, object_type FROM state WHERE username = @username", connection);
 			mySqlCommand.Parameters.AddWithValue("@username", MainMenuController.myUsername);
 			mySqlDataReader = mySqlCommand.ExecuteReader();
 			while (mySqlDataReader.Read())
 			{
-				scoreResult.Add(((object)mySqlDataReader["score"]).ToString());
-				timeResult.Add(((object)mySqlDataReader["time"]).ToString());
-				objectXPosResults.Add(((object)mySqlDataReader["object_xpos"]).ToString());
-				objectYPosResults.Add(((object)mySqlDataReader["object_ypos"]).ToString());
-				objectTypesResults.Add(((object)mySqlDataReader["object_type"]).ToString());
+				scoreResult.Add(mySqlDataReader["score"].ToString());
+				timeResult.Add(mySqlDataReader["time"].ToString());
+				objectXPosResults.Add(mySqlDataReader["object_xpos"].ToString());
+				objectYPosResults.Add(mySqlDataReader["object_ypos"].ToString());
+				objectTypesResults.Add(mySqlDataReader["object_type"].ToString());
 			}
 		}
 		catch (Exception e)
 		{
-			Debug.Log(RuntimeServices.op_Addition("Error: ", e));
+			Debug.Log("Error: " + e);
 		}
 		finally
 		{
@@ -639,7 +638,7 @@ public class ArcadeGeneratorController : MonoBehaviour
 	{
 		try
 		{
-			connection = new MySqlConnection((string)RuntimeServices.Coerce(connectionString, typeof(string)));
+			connection = new MySqlConnection((string)connectionString);
 			connection.Open();
 			string deleteString = null;
 			deleteString = "DELETE FROM state WHERE username = @username";
@@ -650,7 +649,7 @@ public class ArcadeGeneratorController : MonoBehaviour
 		}
 		catch (Exception e)
 		{
-			Debug.Log(RuntimeServices.op_Addition("Error: ", e));
+			Debug.Log("Error: " + e);
 		}
 		finally
 		{

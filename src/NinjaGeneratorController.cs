@@ -76,16 +76,16 @@ public class NinjaGeneratorController : MonoBehaviour
         // The pineapple spawns at y = -12 and every other object at y = -10. All objects use z =
         // 5.
         if (randFruit == 1)
-          tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+          tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
         else
           if (randFruit == 2)
-            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+            tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
           else
             if (randFruit == 3)
-              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+              tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
             else
               if (randFruit == 4)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
         // isKinematic is cleared before AddForce because a kinematic body ignores forces.
         tempObj.rigidbody.isKinematic = false;
         // upVector is a field, so z keeps whatever value it already held and carries into every
@@ -106,16 +106,16 @@ public class NinjaGeneratorController : MonoBehaviour
           // Range(1, 5) yields 1 to 4, which makes each throw a bomb one time in four.
           randFruit2 = UnityEngine.Random.Range(1, 5);
           if (randFruit2 == 1)
-            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+            tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
           else
             if (randFruit2 == 2)
-              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+              tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
             else
               if (randFruit2 == 3)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
               else
                 if (randFruit2 == 4)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                  tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
           tempObj.rigidbody.isKinematic = false;
           upVector.x = UnityEngine.Random.Range(-250, 250);
           upVector.y = UnityEngine.Random.Range(700, 900);
@@ -134,16 +134,16 @@ public class NinjaGeneratorController : MonoBehaviour
             randFruit3 = UnityEngine.Random.Range(1, 8);
             UnityEngine.Debug.Log(randFruit);
             if (randFruit3 == 1)
-              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+              tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
             else
               if (randFruit3 == 2)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
               else
                 if (randFruit3 == 3)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                  tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                 else
                   if (randFruit3 == 4)
-                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                    tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                   else
                     if (randFruit3 >= 5)
                     {
@@ -157,13 +157,13 @@ public class NinjaGeneratorController : MonoBehaviour
                         // no bombs.
                         int togetherRand = (UnityEngine.Random.Range(1, 4));
                         if (togetherRand == 1)
-                          tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+                          tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
                         else
                           if (togetherRand == 2)
-                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                            tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                           else
                             if (togetherRand == 3)
-                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                              tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                         tempObj.rigidbody.isKinematic = false;
                         upVector.x = UnityEngine.Random.Range(-250, 250);
                         upVector.y = UnityEngine.Random.Range(700, 900);
@@ -193,16 +193,16 @@ public class NinjaGeneratorController : MonoBehaviour
               // Range(1, 10) yields 1 to 9, so 5 to 9 (5 in 9) throw a group.
               randFruit4 = UnityEngine.Random.Range(1, 10);
               if (randFruit4 == 1)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
               else
                 if (randFruit4 == 2)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                  tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                 else
                   if (randFruit4 == 3)
-                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                    tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                   else
                     if (randFruit4 == 4)
-                      tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                      tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                     else
                       if (randFruit4 >= 5)
                       {
@@ -213,13 +213,13 @@ public class NinjaGeneratorController : MonoBehaviour
                         {
                           int togetherRand4 = (UnityEngine.Random.Range(1, 4));
                           if (togetherRand4 == 1)
-                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+                            tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
                           else
                             if (togetherRand4 == 2)
-                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                              tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                             else
                               if (togetherRand4 == 3)
-                                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                           tempObj.rigidbody.isKinematic = false;
                           upVector.x = UnityEngine.Random.Range(-250, 250);
                           upVector.y = UnityEngine.Random.Range(700, 900);
@@ -245,16 +245,16 @@ public class NinjaGeneratorController : MonoBehaviour
               // 11) throw a group.
               randFruit5 = UnityEngine.Random.Range(1, 12);
               if (randFruit5 == 1)
-                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
               else
                 if (randFruit5 == 2)
-                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                  tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                 else
                   if (randFruit5 == 3)
-                    tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                    tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                   else
                     if (((randFruit5 == 4) || (randFruit5 == 5)) || (randFruit5 == 6))
-                      tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                      tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                     else
                       if (randFruit5 >= 7)
                       {
@@ -266,16 +266,16 @@ public class NinjaGeneratorController : MonoBehaviour
                         {
                           int togetherRand5 = (UnityEngine.Random.Range(1, 5));
                           if (togetherRand5 == 1)
-                            tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)xPos, (float)(-12), (float)5), UnityEngine.Quaternion.identity));
+                            tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(xPos, -12, 5), UnityEngine.Quaternion.identity);
                           else
                             if (togetherRand5 == 2)
-                              tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                              tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                             else
                               if (togetherRand5 == 3)
-                                tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                                tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                               else
                                 if (togetherRand5 == 4)
-                                  tempObj = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)xPos, (float)(-10), (float)5), UnityEngine.Quaternion.identity));
+                                  tempObj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(xPos, -10, 5), UnityEngine.Quaternion.identity);
                           tempObj.rigidbody.isKinematic = false;
                           upVector.x = UnityEngine.Random.Range(-250, 250);
                           upVector.y = UnityEngine.Random.Range(700, 900);
@@ -294,7 +294,7 @@ public class NinjaGeneratorController : MonoBehaviour
               }
             }
       // randSeconds is always set to 1 or 2 by whichever branch ran.
-      yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)randSeconds);
+      yield return new UnityEngine.WaitForSeconds(randSeconds);
     }
   }
 
@@ -318,7 +318,7 @@ public class NinjaGeneratorController : MonoBehaviour
       // lemon and bomb, matching the numbering used in throwFruit. Any other type is skipped.
       for (int t = 0; t < objectTypesResults.length; t++)
       {
-        UnityEngine.Debug.Log("Testing Here: " + RuntimeServices.op_Addition("", objectTypesResults[t]));
+        UnityEngine.Debug.Log("Testing Here: " + objectTypesResults[t]);
         checkObject = AsString(objectTypesResults[t]);
         // Int32.Parse throws on an empty or non-integer string, which would stop the rest of
         // Start. Positions must therefore be stored as whole numbers.
@@ -327,16 +327,16 @@ public class NinjaGeneratorController : MonoBehaviour
         // Restored objects get no force and no change to isKinematic, so they keep whatever
         // physics state the prefab has.
         if (checkObject == "1")
-          UnityEngine.Object.Instantiate((UnityEngine.Object)pineapple, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
+          UnityEngine.Object.Instantiate(pineapple, new UnityEngine.Vector3(checkX, checkY, 5), UnityEngine.Quaternion.identity);
         else
           if (checkObject == "2")
-            UnityEngine.Object.Instantiate((UnityEngine.Object)apple, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
+            UnityEngine.Object.Instantiate(apple, new UnityEngine.Vector3(checkX, checkY, 5), UnityEngine.Quaternion.identity);
           else
             if (checkObject == "3")
-              UnityEngine.Object.Instantiate((UnityEngine.Object)lemon, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
+              UnityEngine.Object.Instantiate(lemon, new UnityEngine.Vector3(checkX, checkY, 5), UnityEngine.Quaternion.identity);
             else
               if (checkObject == "4")
-                UnityEngine.Object.Instantiate((UnityEngine.Object)bomb, new UnityEngine.Vector3((float)checkX, (float)checkY, (float)5), UnityEngine.Quaternion.identity);
+                UnityEngine.Object.Instantiate(bomb, new UnityEngine.Vector3(checkX, checkY, 5), UnityEngine.Quaternion.identity);
       }
       IEnumerator timeEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(timeResult);
       while (timeEnumerator.MoveNext())
@@ -347,7 +347,7 @@ public class NinjaGeneratorController : MonoBehaviour
         // 30 saved gives endTime = 34, which is 30 seconds from now.
         endTime = (int)(UnityEngine.Time.time + System.Int32.Parse(AsString(time)));
         UnityScript.Lang.UnityRuntimeServices.Update(timeEnumerator, time);
-        UnityEngine.Debug.Log("Ti: " + RuntimeServices.op_Addition("", System.Int32.Parse(AsString(time))));
+        UnityEngine.Debug.Log("Ti: " + System.Int32.Parse(AsString(time)));
         UnityScript.Lang.UnityRuntimeServices.Update(timeEnumerator, time);
         break;
       }
@@ -359,7 +359,7 @@ public class NinjaGeneratorController : MonoBehaviour
         // total.
         MouseController.score = System.Int32.Parse(AsString(score));
         UnityScript.Lang.UnityRuntimeServices.Update(scoreEnumerator, score);
-        UnityEngine.Debug.Log("Score: " + RuntimeServices.op_Addition("", score));
+        UnityEngine.Debug.Log("Score: " + score);
         UnityScript.Lang.UnityRuntimeServices.Update(scoreEnumerator, score);
         break;
       }
@@ -371,7 +371,7 @@ public class NinjaGeneratorController : MonoBehaviour
       timer = true;
       // The save is deleted only after a one-second wait. If the scene is left during that second,
       // the save survives.
-      yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)1);
+      yield return new UnityEngine.WaitForSeconds(1);
       // deleteInfo reuses connectionString, which is assigned in getData, so getData must run
       // first.
       deleteInfo();
@@ -387,20 +387,20 @@ public class NinjaGeneratorController : MonoBehaviour
       MainMenu2Controller.levelSelected = "Ninja";
       UnityEngine.Debug.Log(MainMenu2Controller.levelSelected);
       GetComponent<UnityEngine.GUIText>().text = "3";
-      yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)1);
+      yield return new UnityEngine.WaitForSeconds(1);
       GetComponent<UnityEngine.GUIText>().text = "2";
-      yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)1);
+      yield return new UnityEngine.WaitForSeconds(1);
       GetComponent<UnityEngine.GUIText>().text = "1";
-      yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)1);
+      yield return new UnityEngine.WaitForSeconds(1);
       GetComponent<UnityEngine.GUIText>().text = "SLICE!!!";
       GetComponent<UnityEngine.AudioSource>().PlayOneShot(gong);
-      yield return (UnityEngine.YieldInstruction)new UnityEngine.WaitForSeconds((float)1);
+      yield return new UnityEngine.WaitForSeconds(1);
       GetComponent<UnityEngine.GUIText>().text = " ";
       timer = true;
     }
     // throwFruit never finishes, so this wait never ends. It starts only after the countdown or
     // the resume work is done.
-    yield return (UnityEngine.YieldInstruction)this.StartCoroutine_Auto(throwFruit());
+    yield return this.StartCoroutine_Auto(throwFruit());
   }
 
   /// <summary>
@@ -414,7 +414,7 @@ public class NinjaGeneratorController : MonoBehaviour
     // The int cast truncates toward zero. For example, endTime 65 at Time.time 3.7 gives 61.3,
     // which becomes 61.
     timeLeft = (int)(endTime - UnityEngine.Time.time);
-    UnityEngine.Debug.Log("Time Left: " + RuntimeServices.op_Addition("", timeLeft));
+    UnityEngine.Debug.Log("Time Left: " + timeLeft);
     // This check does not depend on timer, so it applies during the intro countdown too. It also
     // fires at once whenever endTime is still 0 or already in the past.
     if (timeLeft <= 0)
@@ -424,8 +424,8 @@ public class NinjaGeneratorController : MonoBehaviour
     if (timer)
     {
       GetComponent<UnityEngine.GUIText>().anchor = UnityEngine.TextAnchor.UpperRight;
-      GetComponent<UnityEngine.GUIText>().pixelOffset = new UnityEngine.Vector2((float)930, (float)710);
-      GetComponent<UnityEngine.GUIText>().text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("", timeLeft), " sec");
+      GetComponent<UnityEngine.GUIText>().pixelOffset = new UnityEngine.Vector2(930, 710);
+      GetComponent<UnityEngine.GUIText>().text = timeLeft + " sec";
       // playSound is cleared right after playing, so the warning sounds once per round and not on
       // every frame.
       if ((timeLeft <= 5) && playSound)
@@ -474,7 +474,7 @@ public class NinjaGeneratorController : MonoBehaviour
     }
     catch (System.Exception e)
     {
-      UnityEngine.Debug.Log("Error: " + RuntimeServices.op_Addition("", e));
+      UnityEngine.Debug.Log("Error: " + e);
     }
     finally
     {
@@ -504,7 +504,7 @@ public class NinjaGeneratorController : MonoBehaviour
     }
     catch (System.Exception e)
     {
-      UnityEngine.Debug.Log("Error: " + RuntimeServices.op_Addition("", e));
+      UnityEngine.Debug.Log("Error: " + e);
     }
     finally
     {

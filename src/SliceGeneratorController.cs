@@ -70,19 +70,19 @@ public class SliceGeneratorController: MonoBehaviour {
 				if (randFruit == 1)
 				{
 					// The pineapple starts two units lower than the other fruit.
-					tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
+					tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3(xPos, -12, 5), Quaternion.identity);
 				}
 				else
 				{
 					if (randFruit == 2)
 					{
-						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3(xPos, -10, 5), Quaternion.identity);
 					}
 					else
 					{
 						if (randFruit == 3)
 						{
-							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3(xPos, -10, 5), Quaternion.identity);
 						}
 					}
 				}
@@ -96,7 +96,7 @@ public class SliceGeneratorController: MonoBehaviour {
 				tempObj.rigidbody.AddForce(upVector);
 				if (randFruit == 1 || randFruit == 4)
 				{
-					tempObj.rigidbody.AddTorque((float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-100, 100));
+					tempObj.rigidbody.AddTorque(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100));
 				}
 			}
 			else
@@ -109,19 +109,19 @@ public class SliceGeneratorController: MonoBehaviour {
 					randFruit2 = UnityEngine.Random.Range(1, 4);
 					if (randFruit2 == 1)
 					{
-						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
+						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3(xPos, -12, 5), Quaternion.identity);
 					}
 					else
 					{
 						if (randFruit2 == 2)
 						{
-							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3(xPos, -10, 5), Quaternion.identity);
 						}
 						else
 						{
 							if (randFruit2 == 3)
 							{
-								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3(xPos, -10, 5), Quaternion.identity);
 							}
 						}
 					}
@@ -131,7 +131,7 @@ public class SliceGeneratorController: MonoBehaviour {
 					tempObj.rigidbody.AddForce(upVector);
 					if (randFruit2 == 1 || randFruit2 == 4)
 					{
-						tempObj.rigidbody.AddTorque((float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-100, 100));
+						tempObj.rigidbody.AddTorque(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100));
 					}
 				}
 				else
@@ -145,19 +145,19 @@ public class SliceGeneratorController: MonoBehaviour {
 					randFruit3 = UnityEngine.Random.Range(1, 12);
 					if (randFruit3 == 1)
 					{
-						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
+						tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3(xPos, -12, 5), Quaternion.identity);
 					}
 					else
 					{
 						if (randFruit3 == 2)
 						{
-							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+							tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3(xPos, -10, 5), Quaternion.identity);
 						}
 						else
 						{
 							if (randFruit3 == 3)
 							{
-								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+								tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3(xPos, -10, 5), Quaternion.identity);
 							}
 							else
 							{
@@ -177,19 +177,19 @@ public class SliceGeneratorController: MonoBehaviour {
 											togetherRand = UnityEngine.Random.Range(1, 4);
 											if (togetherRand == 1)
 											{
-												tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)xPos, (float)(-12), (float)5), Quaternion.identity);
+												tempObj = (GameObject)UnityEngine.Object.Instantiate(this.pineapple, new Vector3(xPos, -12, 5), Quaternion.identity);
 											}
 											else
 											{
 												if (togetherRand == 2)
 												{
-													tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+													tempObj = (GameObject)UnityEngine.Object.Instantiate(this.apple, new Vector3(xPos, -10, 5), Quaternion.identity);
 												}
 												else
 												{
 													if (togetherRand == 3)
 													{
-														tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)xPos, (float)(-10), (float)5), Quaternion.identity);
+														tempObj = (GameObject)UnityEngine.Object.Instantiate(this.lemon, new Vector3(xPos, -10, 5), Quaternion.identity);
 													}
 												}
 											}
@@ -213,12 +213,12 @@ public class SliceGeneratorController: MonoBehaviour {
 						tempObj.rigidbody.AddForce(upVector);
 						if (randFruit3 == 1 || randFruit3 == 4)
 						{
-							tempObj.rigidbody.AddTorque((float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-100, 100), (float)UnityEngine.Random.Range(-100, 100));
+							tempObj.rigidbody.AddTorque(UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100), UnityEngine.Random.Range(-100, 100));
 						}
 					}
 				}
 			}
-			yield return new UnityEngine.WaitForSeconds((float)randSeconds);
+			yield return new UnityEngine.WaitForSeconds(randSeconds);
 		}
 	}
 
@@ -250,19 +250,19 @@ public class SliceGeneratorController: MonoBehaviour {
 					checkY = System.Int32.Parse(System.Convert.ToString(objectYPosResults[t]));
 					if (checkObject == "1")
 					{
-						UnityEngine.Object.Instantiate(this.pineapple, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
+						UnityEngine.Object.Instantiate(this.pineapple, new Vector3(checkX, checkY, 5), Quaternion.identity);
 					}
 					else
 					{
 						if (checkObject == "2")
 						{
-							UnityEngine.Object.Instantiate(this.apple, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
+							UnityEngine.Object.Instantiate(this.apple, new Vector3(checkX, checkY, 5), Quaternion.identity);
 						}
 						else
 						{
 							if (checkObject == "3")
 							{
-								UnityEngine.Object.Instantiate(this.lemon, new Vector3((float)checkX, (float)checkY, (float)5), Quaternion.identity);
+								UnityEngine.Object.Instantiate(this.lemon, new Vector3(checkX, checkY, 5), Quaternion.identity);
 							}
 						}
 					}
@@ -306,7 +306,7 @@ public class SliceGeneratorController: MonoBehaviour {
 			timer = true;
 			// The save is removed one second after restoring, so a round that is loaded cannot be
 			// loaded again.
-			yield return new UnityEngine.WaitForSeconds((float)1);
+			yield return new UnityEngine.WaitForSeconds(1);
 			deleteInfo();
 		}
 		else
@@ -321,14 +321,14 @@ public class SliceGeneratorController: MonoBehaviour {
 			// The timer stays off during the countdown so Update does not overwrite the 3, 2, 1
 			// text.
 			this.guiText.text = "3";
-			yield return new UnityEngine.WaitForSeconds((float)1);
+			yield return new UnityEngine.WaitForSeconds(1);
 			this.guiText.text = "2";
-			yield return new UnityEngine.WaitForSeconds((float)1);
+			yield return new UnityEngine.WaitForSeconds(1);
 			this.guiText.text = "1";
-			yield return new UnityEngine.WaitForSeconds((float)1);
+			yield return new UnityEngine.WaitForSeconds(1);
 			this.guiText.text = "SLICE!!!";
 			this.audio.PlayOneShot(this.gong);
-			yield return new UnityEngine.WaitForSeconds((float)1);
+			yield return new UnityEngine.WaitForSeconds(1);
 			this.guiText.text = " ";
 			timer = true;
 		}
@@ -388,11 +388,11 @@ public class SliceGeneratorController: MonoBehaviour {
 			mySqlDataReader = mySqlCommand.ExecuteReader();
 			while (mySqlDataReader.Read())
 			{
-				scoreResult.Add(((object)mySqlDataReader["score"]).ToString());
-				timeResult.Add(((object)mySqlDataReader["time"]).ToString());
-				objectXPosResults.Add(((object)mySqlDataReader["object_xpos"]).ToString());
-				objectYPosResults.Add(((object)mySqlDataReader["object_ypos"]).ToString());
-				objectTypesResults.Add(((object)mySqlDataReader["object_type"]).ToString());
+				scoreResult.Add(mySqlDataReader["score"].ToString());
+				timeResult.Add(mySqlDataReader["time"].ToString());
+				objectXPosResults.Add(mySqlDataReader["object_xpos"].ToString());
+				objectYPosResults.Add(mySqlDataReader["object_ypos"].ToString());
+				objectTypesResults.Add(mySqlDataReader["object_type"].ToString());
 			}
 		}
 		catch (System.Exception e)

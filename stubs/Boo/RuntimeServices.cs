@@ -1,7 +1,6 @@
 // Stand-in for Boo's runtime services (Boo.Lang.Runtime), which no registry serves here: not Boo's
 // code, only the members that the game's converted scripts call.
 using System;
-using System.Collections;
 
 namespace Boo.Lang.Runtime
 {
@@ -14,10 +13,5 @@ namespace Boo.Lang.Runtime
 				return value;
 			return Convert.ChangeType(value, toType);
 		}
-
-		/// <summary>The + of UnityScript where one side is a string: both sides are joined as text.</summary>
-		public static string op_Addition(object lhs, object rhs) => string.Concat(lhs, rhs);
-
-		public static IEnumerable GetEnumerable(object enumerable) => (IEnumerable)enumerable;
 	}
 }
