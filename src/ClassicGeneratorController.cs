@@ -32,21 +32,20 @@ public class ClassicGeneratorController : MonoBehaviour {
 		int randFruit = 0;
 		while (true) {
 			int randSeconds =  0;
-			// Random.Range with int arguments excludes the upper bound, so xPos is -7..6 and the
-			// FloorToInt calls leave the value unchanged.
-			xPos = Mathf.FloorToInt(Random.Range(-7,7));
+			// Random.Range with int arguments excludes the upper bound, so xPos is -7..6.
+			xPos = Random.Range(-7,7);
 			// This default is overwritten in every branch below; each wave sets its own pause of
 			// randSeconds before the next throw.
-			randSeconds = Mathf.FloorToInt(Random.Range(1,5));
+			randSeconds = Random.Range(1,5);
 			// counter counts throws and picks the wave: 0..10, 11..20, 21..30, 31..40, then every
 			// later throw uses the last branch. Start resets it to 0.
 			if(counter <= 10){
 				counter++;
-				randSeconds = Mathf.FloorToInt(Random.Range(2,6));
+				randSeconds = Random.Range(2,6);
 				randFruit = 0;
 				// Range(1,4) yields 1..3, so the first wave never throws a bomb and randFruit == 4
 				// cannot occur here.
-				randFruit = Mathf.FloorToInt(Random.Range(1,4));
+				randFruit = Random.Range(1,4);
 				if(randFruit == 1)
 					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit == 2)
@@ -60,8 +59,8 @@ public class ClassicGeneratorController : MonoBehaviour {
 				// AddForce moves it.
 				tempObj.rigidbody.isKinematic = false;
 				// Horizontal push of -250..249 and upward push of 700..899 in force units.
-				upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-				upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+				upVector.x = Random.Range(-250,250);
+				upVector.y = Random.Range(700,900);
 				tempObj.rigidbody.AddForce(upVector);
 				// Only pineapples and bombs get a random spin.
 				if(randFruit == 1 || randFruit == 4)
@@ -69,11 +68,11 @@ public class ClassicGeneratorController : MonoBehaviour {
 			}
 			else if(counter > 10 && counter <= 20){
 				counter++;
-				randSeconds = Mathf.FloorToInt(Random.Range(2,5));
+				randSeconds = Random.Range(2,5);
 				int randFruit2 = 0;
 				// Range(1,5) yields 1..4, so bombs first appear in the second wave, about one
 				// throw in four.
-				randFruit2 = Mathf.FloorToInt(Random.Range(1,5));
+				randFruit2 = Random.Range(1,5);
 				if(randFruit2 == 1)
 					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit2 == 2)
@@ -84,19 +83,19 @@ public class ClassicGeneratorController : MonoBehaviour {
 					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 	
 				tempObj.rigidbody.isKinematic = false;
-				upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-				upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+				upVector.x = Random.Range(-250,250);
+				upVector.y = Random.Range(700,900);
 				tempObj.rigidbody.AddForce(upVector);
 				if(randFruit2 == 1 || randFruit2 == 4)
 					tempObj.rigidbody.AddTorque(Random.Range(-100,100), Random.Range(-100,100), Random.Range(-100,100));
 			}
 			else if(counter > 20 && counter <= 30){
 				counter++;
-				randSeconds = Mathf.FloorToInt(Random.Range(1,4));
+				randSeconds = Random.Range(1,4);
 				int randFruit3 = 0;
 				// Range(1,8) yields 1..7: 1..4 throw a single object, 5..7 throw a cluster from
 				// the same xPos.
-				randFruit3 = Mathf.FloorToInt(Random.Range(1,8));
+				randFruit3 = Random.Range(1,8);
 				Debug.Log(randFruit);
 				if(randFruit3 == 1)
 					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
@@ -109,10 +108,10 @@ public class ClassicGeneratorController : MonoBehaviour {
 				else if(randFruit3 >= 5){
 					// A cluster holds 2 or 3 fruits; togetherRand is 1..3, so clusters in this
 					// wave never hold a bomb.
-					int qtyRand = Mathf.FloorToInt(Random.Range(2,4));
+					int qtyRand = Random.Range(2,4);
 					Debug.Log(qtyRand);
 					for(int i = 0; i < qtyRand; i++){
-						int togetherRand = Mathf.FloorToInt(Random.Range(1,4));
+						int togetherRand = Random.Range(1,4);
 						if(togetherRand == 1)
 							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 						else if(togetherRand == 2)
@@ -122,8 +121,8 @@ public class ClassicGeneratorController : MonoBehaviour {
 						
 						// Each cluster member gets its own force but no torque.
 						tempObj.rigidbody.isKinematic = false;
-						upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-						upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+						upVector.x = Random.Range(-250,250);
+						upVector.y = Random.Range(700,900);
 						tempObj.rigidbody.AddForce(upVector);
 					}
 				}
@@ -131,8 +130,8 @@ public class ClassicGeneratorController : MonoBehaviour {
 				// members.
 				if(randFruit3 < 5){
 					tempObj.rigidbody.isKinematic = false;
-					upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-					upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+					upVector.x = Random.Range(-250,250);
+					upVector.y = Random.Range(700,900);
 					tempObj.rigidbody.AddForce(upVector);
 					if(randFruit3 == 1 || randFruit3 == 4)
 						tempObj.rigidbody.AddTorque(Random.Range(-100,100), Random.Range(-100,100), Random.Range(-100,100));
@@ -141,12 +140,11 @@ public class ClassicGeneratorController : MonoBehaviour {
 			else if(counter > 30 && counter <= 40){
 				counter++;
 				Debug.Log("****************************** OK ENTERED *************************************");
-				// From this wave on the pause is always 1 second, because Range(1,3) yields 1 or 2
-				// and is then truncated... in fact it yields 1 or 2 seconds.
-				randSeconds = Mathf.FloorToInt(Random.Range(1,3));
+				// From this wave on the pause is 1 or 2 seconds, as Range(1,3) yields 1 or 2.
+				randSeconds = Random.Range(1,3);
 				int randFruit4 = 0;
 				// Range(1,10) yields 1..9, so 5 of 9 throws are clusters of 2..4 fruits.
-				randFruit4 = Mathf.FloorToInt(Random.Range(1,10));
+				randFruit4 = Random.Range(1,10);
 				if(randFruit4 == 1)
 					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit4 == 2)
@@ -156,10 +154,10 @@ public class ClassicGeneratorController : MonoBehaviour {
 				else if(randFruit4 == 4)
 					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit4 >= 5){
-					int qtyRand4 = Mathf.FloorToInt(Random.Range(2,5));
+					int qtyRand4 = Random.Range(2,5);
 					Debug.Log(qtyRand4);
 					for(int j = 0; j < qtyRand4; j++){
-						int togetherRand4 = Mathf.FloorToInt(Random.Range(1,4));
+						int togetherRand4 = Random.Range(1,4);
 						if(togetherRand4 == 1)
 							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 						else if(togetherRand4 == 2)
@@ -168,15 +166,15 @@ public class ClassicGeneratorController : MonoBehaviour {
 							tempObj = (GameObject) Instantiate(lemon, new Vector3(xPos, -10, 5),Quaternion.identity);
 						
 						tempObj.rigidbody.isKinematic = false;
-						upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-						upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+						upVector.x = Random.Range(-250,250);
+						upVector.y = Random.Range(700,900);
 						tempObj.rigidbody.AddForce(upVector);
 					}
 				}
 				if(randFruit4 < 5){
 					tempObj.rigidbody.isKinematic = false;
-					upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-					upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+					upVector.x = Random.Range(-250,250);
+					upVector.y = Random.Range(700,900);
 					tempObj.rigidbody.AddForce(upVector);
 					if(randFruit4 == 1 || randFruit4 == 4)
 						tempObj.rigidbody.AddTorque(Random.Range(-100,100), Random.Range(-100,100), Random.Range(-100,100));
@@ -184,11 +182,11 @@ public class ClassicGeneratorController : MonoBehaviour {
 			}
 			else {
 				counter++;
-				randSeconds = Mathf.FloorToInt(Random.Range(1,3));
+				randSeconds = Random.Range(1,3);
 				int randFruit5 = 0;
 				// Range(1,12) yields 1..11: 4..6 are bombs (3 in 11), 7..11 are clusters of 2..5
 				// objects that may include bombs.
-				randFruit5 = Mathf.FloorToInt(Random.Range(1,12));
+				randFruit5 = Random.Range(1,12);
 				if(randFruit5 == 1)
 					tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 				else if(randFruit5 == 2)
@@ -198,10 +196,10 @@ public class ClassicGeneratorController : MonoBehaviour {
 				else if(randFruit5 == 4 || randFruit5 == 5 || randFruit5 == 6)
 					tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 				else if(randFruit5 >= 7){
-					int qtyRand5 = Mathf.FloorToInt(Random.Range(2,6));
+					int qtyRand5 = Random.Range(2,6);
 					Debug.Log(qtyRand5);
 					for(int k = 0; k < qtyRand5; k++){
-						int togetherRand5 = Mathf.FloorToInt(Random.Range(1,5));
+						int togetherRand5 = Random.Range(1,5);
 						if(togetherRand5 == 1)
 							tempObj = (GameObject) Instantiate(pineapple, new Vector3(xPos, -12, 5),Quaternion.identity);
 						else if(togetherRand5 == 2)
@@ -212,15 +210,15 @@ public class ClassicGeneratorController : MonoBehaviour {
 							tempObj = (GameObject) Instantiate(bomb, new Vector3(xPos, -10, 5),Quaternion.identity);
 						
 						tempObj.rigidbody.isKinematic = false;
-						upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-						upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+						upVector.x = Random.Range(-250,250);
+						upVector.y = Random.Range(700,900);
 						tempObj.rigidbody.AddForce(upVector);
 					}
 				}
 				if(randFruit5 < 7){
 					tempObj.rigidbody.isKinematic = false;
-					upVector.x = Mathf.FloorToInt(Random.Range(-250,250));
-					upVector.y = Mathf.FloorToInt(Random.Range(700,900));
+					upVector.x = Random.Range(-250,250);
+					upVector.y = Random.Range(700,900);
 					tempObj.rigidbody.AddForce(upVector);
 					// Only value 4 spins here; bombs from 5 and 6 are launched without torque.
 					if(randFruit5 == 1 || randFruit5 == 4)

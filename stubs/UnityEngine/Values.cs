@@ -1,4 +1,4 @@
-// Stand-in for Unity's value types, Mathf and Random: not Unity's code, only the members that the
+// Stand-in for Unity's value types and Random: not Unity's code, only the members that the
 // game's scripts and host call, with real arithmetic.
 using System;
 
@@ -65,11 +65,6 @@ namespace UnityEngine
 		{
 			this.x = x; this.y = y; this.width = width; this.height = height;
 		}
-	}
-
-	public static class Mathf
-	{
-		public static int FloorToInt(float f) => (int)Math.Floor(f);
 	}
 
 	public static class Random
