@@ -100,16 +100,16 @@ public class MainMenu2Controller : MonoBehaviour {
 		//set which Game Mode to load
 		foreach(var str in usernameResults){
 			Debug.Log("My String: " + str.ToString());
-			if((MainMenuController.myUsername + " - " + "Classic").ToString() == str.ToString()){
+			if((MainMenuController.myUsername + " - " + "Classic") == str.ToString()){
 				gt = "Classic";
 				break;
-			}else if ((MainMenuController.myUsername + " - " + "Arcade").ToString() == str.ToString()){
+			}else if ((MainMenuController.myUsername + " - " + "Arcade") == str.ToString()){
 				gt = "Arcade";
 				break;
-			}else if ((MainMenuController.myUsername + " - " + "Ninja").ToString() == str.ToString()){
+			}else if ((MainMenuController.myUsername + " - " + "Ninja") == str.ToString()){
 				gt = "Ninja";
 				break;
-			}else if ((MainMenuController.myUsername + " - " + "Slice").ToString() == str.ToString()){
+			}else if ((MainMenuController.myUsername + " - " + "Slice") == str.ToString()){
 				gt = "Slice";
 				break;
 			}

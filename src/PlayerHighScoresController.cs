@@ -104,7 +104,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsClassic = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = (DatabaseSettings.connectionString);
+				connectionString = DatabaseSettings.connectionString;
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -141,7 +141,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsArcade = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = (DatabaseSettings.connectionString);
+				connectionString = DatabaseSettings.connectionString;
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -172,7 +172,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsNinja = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = (DatabaseSettings.connectionString);
+				connectionString = DatabaseSettings.connectionString;
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
@@ -203,7 +203,7 @@ public class PlayerHighScoresController : MonoBehaviour
 		resultsSlice = new UnityScript.Lang.Array();
 		try
 			{
-				connectionString = (DatabaseSettings.connectionString);
+				connectionString = DatabaseSettings.connectionString;
 				connection = new MySqlConnection((string) connectionString);
 				connection.Open();
 					
